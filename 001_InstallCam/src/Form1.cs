@@ -6,6 +6,11 @@ namespace InstallCam
 {
     public partial class Form1 : Form
     {
+        public Form1()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Runs the bundled Chicony setup from the folder beside this executable and blocks until
         /// it exits, so packages never install at the same time. Any start failure, such as a
