@@ -11,7 +11,7 @@ namespace InstallCam
         {
             // An 8-byte IntPtr means a 64-bit process. The second test only asks whether the named
             // environment variable is non-empty. Either test returns the ProgramFiles(x86) folder.
-            if (8 == IntPtr.Size || (!String.IsNullOrEmpty(Environment.GetEnvironmentVariable("PROCESSOR_ARCHIEW6432"))))
+            if (8 == IntPtr.Size || (!String.IsNullOrEmpty(Environment.GetEnvironmentVariable("PROCESSOR_ARCHITEW6432"))))
             {
                 return Environment.GetEnvironmentVariable("ProgramFiles(x86)");
             }
