@@ -38,7 +38,7 @@ namespace InstallCam
             try
             {
                 // A missing camera executable means install; a present one means run the same
-                // Setup.exe again with different arguments.
+                // Setup.exe again.
                 if(!File.Exists(filePath1))
                 {
                     frm.InstallSetup();
@@ -49,9 +49,7 @@ namespace InstallCam
 
                     var root = System.IO.Path.GetDirectoryName(Application.ExecutablePath);
                     startInfo.FileName = root + "\\Chicony\\Setup.exe";
-                    // Unlike InstallSetup, the /uninst switch is added, so an existing Chicony
-                    // install is removed rather than installed again.
-                    startInfo.Arguments = "/uninst /s";
+                    startInfo.Arguments = "/s";
                     startInfo.CreateNoWindow = false;
                     startInfo.UseShellExecute = false;
                     try
