@@ -53,7 +53,8 @@ namespace WebCam
                 ManagementObjectSearcher _volume_relationship_searcher = new ManagementObjectSearcher("root\\CIMV2", "SELECT * FROM Win32_USBControllerDevice");
                 int _devCount = 0;
 
-                foreach (ManagementObject _relationship in _volume_relationship_searcher.Get())
+                ManagementObjectCollection _relationships = _volume_relationship_searcher.Get();
+                foreach (ManagementObject _relationship in _relationships)
                 {
                     // Dependent is a WMI object path whose device ID holds text such as
                     // USB\VID_04F2&PID_xxxx. The vendor and product tokens are matched against
@@ -120,6 +121,9 @@ namespace WebCam
                         _devCount++;
                     }
                 }
+                // Released here, before a capture application is started and waited for.
+                _relationships.Dispose();
+                _volume_relationship_searcher.Dispose();
 
 
 

@@ -1,6 +1,8 @@
 // Stand-in for WMI (System.Management) off Windows, with only what WebCam uses: the query
 // SELECT * FROM Win32_USBControllerDevice, answered from the USB devices of Linux's sysfs.
+using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 
@@ -33,7 +35,32 @@ namespace System.Management
         }
     }
 
-    public class ManagementObjectSearcher
+    public class ManagementObjectCollection : IEnumerable<ManagementObject>, IDisposable
+    {
+        private readonly List<ManagementObject> rows;
+
+        internal ManagementObjectCollection(List<ManagementObject> rows)
+        {
+            this.rows = rows;
+        }
+
+        public IEnumerator<ManagementObject> GetEnumerator()
+        {
+            return rows.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+
+        public void Dispose()
+        {
+            rows.Clear();
+        }
+    }
+
+    public class ManagementObjectSearcher : Component
     {
         // WEBCAM_USB_DEVICES names another folder laid out like /sys/bus/usb/devices.
         private const string DevicesVariable = "WEBCAM_USB_DEVICES";
@@ -50,7 +77,7 @@ namespace System.Management
         /// One Win32_USBControllerDevice row for each USB device folder (one holding idVendor
         /// and idProduct), in the order of the folder names.
         /// </summary>
-        public IEnumerable<ManagementObject> Get()
+        public ManagementObjectCollection Get()
         {
             if (!string.Equals(scope, "root\\CIMV2", StringComparison.OrdinalIgnoreCase))
                 throw new ManagementException("Invalid namespace: " + scope);
@@ -77,7 +104,7 @@ namespace System.Management
                 rows.Add(new ManagementObject("\\\\" + Environment.MachineName
                     + "\\root\\cimv2:Win32_PnPEntity.DeviceID=\"" + deviceId + "\""));
             }
-            return rows;
+            return new ManagementObjectCollection(rows);
         }
     }
 }
