@@ -16,7 +16,7 @@ namespace InstallCam
         /// it exits, so packages never install at the same time. Any start failure, such as a
         /// missing Setup.exe, is swallowed and the caller carries on.
         /// </summary>
-        public void InstallSetup()
+        public void InstallChiconySetup()
         {
             var startInfo = new ProcessStartInfo();
 
@@ -41,7 +41,7 @@ namespace InstallCam
             }
         }
 
-    public void InstallSetup1()
+    public void InstallSupertechSetup()
         {
             var startInfo = new ProcessStartInfo();
 
@@ -65,7 +65,7 @@ namespace InstallCam
             }
         }
 
-    public void InstallSetup2()
+    public void InstallBisonSetup()
         {
             var startInfo = new ProcessStartInfo();
 
@@ -87,7 +87,7 @@ namespace InstallCam
             }
         }
 
-    public void InstallSetup3()
+    public void InstallSimplo1_3MSetup()
         {
             var startInfo = new ProcessStartInfo();
 
@@ -110,7 +110,7 @@ namespace InstallCam
             }
         }
 
-    public void InstallSetup4()
+    public void InstallSimplo300KSetup()
         {
             var startInfo = new ProcessStartInfo();
 

@@ -22,14 +22,13 @@ namespace InstallCam
         
         static void Main()
         {
-            var pf = ProgramFilesx86();
             // Only the Chicony path follows the detected Program Files folder; the other four
             // paths are fixed strings.
-            var filePath1 = pf + @"\ChiconyCam\ChiconyCam.exe";
-            var filePath2 = @"C:\Program Files\AVEO\AVEO USB2.0 PC Camera(E2WVTM2N90829)\AveoCap.exe";
-            var filePath3 = @"C:\Program Files\BisonCam\BisonCap.exe";
-            var filePath4 = @"C:\Program Files\Simplo Video Camera\SMPVideoCap\SMP VideoCap.exe";
-            var filePath5 = @"C:\Program Files\SMP Video Camera\SMPVideoCap\SMP VideoCap.exe";
+            var chiconyCamPath = ProgramFilesx86() + @"\ChiconyCam\ChiconyCam.exe";
+            var aveoCapPath = @"C:\Program Files\AVEO\AVEO USB2.0 PC Camera(E2WVTM2N90829)\AveoCap.exe";
+            var bisonCapPath = @"C:\Program Files\BisonCam\BisonCap.exe";
+            var simplo1_3MCapPath = @"C:\Program Files\Simplo Video Camera\SMPVideoCap\SMP VideoCap.exe";
+            var simplo300KCapPath = @"C:\Program Files\SMP Video Camera\SMPVideoCap\SMP VideoCap.exe";
             // Form1 is created only to call its setup methods and is never shown.
             var frm = new Form1();
 
@@ -39,9 +38,9 @@ namespace InstallCam
             {
                 // A missing camera executable means install; a present one means run the same
                 // Setup.exe again.
-                if(!File.Exists(filePath1))
+                if(!File.Exists(chiconyCamPath))
                 {
-                    frm.InstallSetup();
+                    frm.InstallChiconySetup();
                 }                
                 else
                 {
@@ -70,9 +69,9 @@ namespace InstallCam
 
                 // For Supertech both branches pass identical arguments, so whether AveoCap.exe
                 // exists does not change what runs.
-                if (!File.Exists(filePath2))
+                if (!File.Exists(aveoCapPath))
                 {
-                    frm.InstallSetup1();
+                    frm.InstallSupertechSetup();
                 }
                 else
                 {
@@ -97,9 +96,9 @@ namespace InstallCam
 
                 // Both Simplo packages also run with /s in either branch; each is checked against
                 // its own install folder.
-                if (!File.Exists(filePath4))
+                if (!File.Exists(simplo1_3MCapPath))
                 {
-                    frm.InstallSetup3();
+                    frm.InstallSimplo1_3MSetup();
                 }
                 else
                 {
@@ -124,9 +123,9 @@ namespace InstallCam
 
                 }
 
-                if (!File.Exists(filePath5))
+                if (!File.Exists(simplo300KCapPath))
                 {
-                    frm.InstallSetup4();
+                    frm.InstallSimplo300KSetup();
                 }
                 else
                 {
@@ -154,9 +153,9 @@ namespace InstallCam
 
                 // Bison is handled last, after both Simplo packages, so its setup starts only once
                 // the 300K setup has exited.
-                if (!File.Exists(filePath3))
+                if (!File.Exists(bisonCapPath))
                 {
-                    frm.InstallSetup2();
+                    frm.InstallBisonSetup();
                 }
                 else
                 {
