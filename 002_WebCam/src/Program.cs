@@ -50,10 +50,10 @@ namespace WebCam
             {
                 // Each Win32_USBControllerDevice row links a USB controller to one device attached
                 // to it. Every attached USB device appears, not only cameras.
-                ManagementObjectSearcher _volume_relationship_searcher = new ManagementObjectSearcher("root\\CIMV2", "SELECT * FROM Win32_USBControllerDevice");
+                ManagementObjectSearcher _usb_controller_device_searcher = new ManagementObjectSearcher("root\\CIMV2", "SELECT * FROM Win32_USBControllerDevice");
                 int _devCount = 0;
 
-                ManagementObjectCollection _relationships = _volume_relationship_searcher.Get();
+                ManagementObjectCollection _relationships = _usb_controller_device_searcher.Get();
                 foreach (ManagementObject _relationship in _relationships)
                 {
                     // Dependent is a WMI object path whose device ID holds text such as
@@ -63,7 +63,7 @@ namespace WebCam
                      
                     // Chicony, Aveo and Bison are matched on vendor ID alone, so any product from
                     // those vendors counts as that camera.
-                    string mChicnoy = "VID_04F2";   //Chicony
+                    string mChicony = "VID_04F2";   //Chicony
                     string mAveo = "VID_1871";      //Aveo
                     string mBison = "VID_5986";     //Bison
                     // The Simplo entries share one vendor ID and are told apart only by the
@@ -75,7 +75,7 @@ namespace WebCam
                     // string.Contains is an ordinal, case-sensitive match, so the tokens must keep
                     // the upper-case form found in the device ID. The flags are recomputed for
                     // every row, so they only describe the current device.
-                    CPCameraMicron = strDependent.Contains(mChicnoy);
+                    CPCameraMicron = strDependent.Contains(mChicony);
                     CPCameraAveo = strDependent.Contains(mAveo);
                     CPCameraBisonCam = strDependent.Contains(mBison);
                     CameraSimploSmp1_3M = strDependent.Contains(mSimploSmp1_3M);
@@ -123,7 +123,7 @@ namespace WebCam
                 }
                 // Released here, before a capture application is started and waited for.
                 _relationships.Dispose();
-                _volume_relationship_searcher.Dispose();
+                _usb_controller_device_searcher.Dispose();
 
 
 
